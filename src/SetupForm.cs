@@ -841,9 +841,8 @@ namespace KoreanTable
 			if (schemasListBox.SelectedItem == null) return;
 
 			string file = (string)schemasListBox.SelectedItem;
-			// The relative file name is resolved against the current working directory, not the
-			// startup folder that the list is read from.
-			SetSchema(TableOptions.LoadFromXml(file + ".kts"));
+			// The name is resolved against the startup folder that the list is read from.
+			SetSchema(TableOptions.LoadFromXml(Path.Combine(Application.StartupPath, file + ".kts")));
 		}
 
 		private void scoreButton_Click(object sender, System.EventArgs e)
@@ -875,8 +874,8 @@ namespace KoreanTable
 				MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				string file = (string)schemasListBox.SelectedItem + ".kts";
-				// This uses a relative path, resolved like the load path above.
-				File.Delete(file);
+				// Resolved against the startup folder, like the load path above.
+				File.Delete(Path.Combine(Application.StartupPath, file));
 				schemasListBox.DataSource = GetSchemaNames();
 
 			}

@@ -273,10 +273,10 @@ namespace KoreanTable
 			// never ends.
 			for (int i = 0; i < CurStones; ++i)
 			{
-				// Normal and Rect place every stone on a random face. Chain places only the first
+				// Random and Rect place every stone on a random face. Chain places only the first
 				// one this way and grows the rest from it.
 				if (i == 0 || (
-					o.heapMode == HeapMode.Normal	||
+					o.heapMode == HeapMode.Random	||
 					o.heapMode == HeapMode.Rect)
 				   )
 				{

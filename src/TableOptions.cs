@@ -97,7 +97,7 @@ namespace KoreanTable
 			Acc(ref c, setSquares);
 			Acc(ref c, setEdges);
 			Acc(ref c, setAngles);
-			Acc(ref c, heapMode);
+			Acc(ref c, (int)heapMode);
 			Acc(ref c, changing);
 			Acc(ref c, isTime);
 			Acc(ref c, timeCount);
