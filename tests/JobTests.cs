@@ -48,16 +48,7 @@ public class JobTests
                 Assert.Equal(42, f.Table.seed);
                 Assert.Equal(HeapMode.Chain, f.Table.o.heapMode);
                 Assert.Equal(10000, f.Table.o.timeCount);
-                f.State.MouseDown(Ui.Mouse(0, 0));
-                for (int i = 0; i < 5; i++) f.State.Tick();
-                Assert.IsType<ViewState>(f.State);
-                Assert.True(f.timer.Enabled);
-                Assert.Equal(10000, f.timer.Interval);
-                f.State.Tick();
-                Assert.IsType<MoveState>(f.State);
-                for (int i = 0; i < 5; i++) f.State.Tick();
-                f.State.MouseDown(Ui.Mouse(0, 0));
-                Assert.IsType<EditState>(f.State);
+                Ui.PlayToEdit(f);
                 Assert.Equal(3, f.Controls.OfType<Button>().Count());
 
                 int stones = Ui.Rebuild(f);

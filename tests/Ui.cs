@@ -86,8 +86,8 @@ static class Ui
     }
 
     /// <summary>
-    /// Takes a table form from its first prompt through the opening, the view and the closing
-    /// to the rebuild.
+    /// Takes a table form from its first prompt through the opening, the timed view and the
+    /// closing to the rebuild.
     /// </summary>
     public static void PlayToEdit(TableForm f)
     {
@@ -96,7 +96,10 @@ static class Ui
         Assert.IsType<MoveState>(f.State);
         for (int i = 0; i < 5; i++) f.State.Tick();
         Assert.IsType<ViewState>(f.State);
+        Assert.True(f.timer.Enabled);
+        Assert.Equal(f.Table.o.timeCount, f.timer.Interval);
         f.State.Tick();
+        Assert.IsType<MoveState>(f.State);
         for (int i = 0; i < 5; i++) f.State.Tick();
         Assert.IsType<PrepareState>(f.State);
         f.State.MouseDown(Mouse(0, 0));
