@@ -78,7 +78,7 @@ public class RuleTests
             f.State.MouseDown(spot);
             f.State.MouseDown(Ui.Centre(t.GetEditStone(3)));
             f.State.MouseDown(spot);
-            var stone = (Stone)t.stoneDataU.Cast<Stone>().Single();
+            var stone = t.stoneDataU.Cast<Stone>().Single();
             Assert.Equal(new[] { 1, 1, 3 }, new[] { stone.X, stone.Y, stone.Color });
             Assert.Equal(2, t.tableDataU[0]);
             f.State.MouseDown(Ui.Mouse(spot.X, spot.Y, MouseButtons.Right));

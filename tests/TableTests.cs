@@ -178,9 +178,11 @@ public class TableTests
         Assert.Equal(new Point(3, 2), t.GetStonePos(48 + 60, 36 + 40));
         Assert.Equal(new Point(-1, -1), t.GetStonePos(48 + 704, 36));
 
-        Assert.Equal(2, t.GetEditFaceNum(Ui.Centre(t.GetEditFace(2)).X, Ui.Centre(t.GetEditFace(2)).Y));
-        Assert.Equal(-1, t.GetEditFaceNum(Ui.Centre(t.GetEditFace(7)).X, Ui.Centre(t.GetEditFace(7)).Y));
-        Assert.Equal(3, t.GetEditStoneNum(Ui.Centre(t.GetEditStone(3)).X, Ui.Centre(t.GetEditStone(3)).Y));
-        Assert.Equal(-1, t.GetEditStoneNum(Ui.Centre(t.GetEditFace(0)).X, Ui.Centre(t.GetEditFace(0)).Y));
+        Func<Rectangle, int> face = r => t.GetEditFaceNum(Ui.Centre(r).X, Ui.Centre(r).Y);
+        Func<Rectangle, int> stone = r => t.GetEditStoneNum(Ui.Centre(r).X, Ui.Centre(r).Y);
+        Assert.Equal(2, face(t.GetEditFace(2)));
+        Assert.Equal(-1, face(t.GetEditFace(7)));
+        Assert.Equal(3, stone(t.GetEditStone(3)));
+        Assert.Equal(-1, stone(t.GetEditFace(0)));
     }
 }
