@@ -239,7 +239,7 @@ namespace KoreanTable
             0,
             0});
 			this.colorsNumericUpDown.Minimum = new System.Decimal(new int[] {
-            3,
+            4,
             0,
             0,
             0});

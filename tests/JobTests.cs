@@ -42,6 +42,8 @@ public class JobTests
         {
             Ui.Find<CheckBox>(setup, "randomCheckBox").Checked = false;
             Ui.Find<NumericUpDown>(setup, "seedNumericUpDown").Value = 42;
+            var colors = Ui.Find<NumericUpDown>(setup, "colorsNumericUpDown");
+            colors.Value = colors.Minimum;
             Ui.WithDialogs(() => Ui.Click(setup, "Run"), form =>
             {
                 var f = Assert.IsType<TableForm>(form);
