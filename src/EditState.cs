@@ -74,6 +74,9 @@ namespace KoreanTable {
             f.Controls.Remove(nextButton);
             f.Controls.Remove(clearTButton);
             f.Controls.Remove(clearSButton);
+            // A clicked Дальше keeps the focus after its removal; without this the form's
+            // KeyDown, and so Escape, sees no more keys.
+            f.Focus();
         }
 
         //Draw the table.

@@ -71,6 +71,33 @@ public class JobTests
     }
 
     [Fact]
+    public void EscapeAfterNextAsksAndNoGoesOnYesCloses()
+    {
+        using (var setup = Ui.ShowSetup())
+        {
+            Ui.WithDialogs(() => Ui.Click(setup, "Run"), form =>
+            {
+                var f = (TableForm)form;
+                Ui.PlayToEdit(f);
+                Ui.Rebuild(f);
+                var next = f.Controls.OfType<Button>().Single(b => b.Text == "Дальше");
+                next.Focus();
+                next.PerformClick();
+                Assert.True(f.ContainsFocus);
+                var escape = new KeyEventArgs(Keys.Escape);
+                // Yes stands left of No.
+                Ui.WithDialogs(() => f.State.KeyDown(escape),
+                    question => question.Controls.OfType<Button>().OrderBy(b => b.Left).Last().PerformClick());
+                Assert.True(f.Visible);
+                Assert.IsType<ResultState>(f.State);
+                Ui.WithDialogs(() => f.State.KeyDown(escape),
+                    question => question.Controls.OfType<Button>().OrderBy(b => b.Left).First().PerformClick());
+                Assert.False(f.Visible);
+            });
+        }
+    }
+
+    [Fact]
     public void LastTossAsksForANameAndShowsTheRecords()
     {
         Ui.InTempFolder(dir =>
@@ -191,6 +218,22 @@ public class JobTests
                 });
             }
         });
+    }
+
+    [Fact]
+    public void AboutAndHelpShowTheirMessages()
+    {
+        using (var setup = Ui.ShowSetup())
+        {
+            foreach (var (button, title) in new[] { ("aboutButton", "Автор"), ("helpButton", "Помощь") })
+            {
+                Ui.WithDialogs(() => Ui.Click(setup, button), message =>
+                {
+                    Assert.Equal(title, message.Text);
+                    message.Close();
+                });
+            }
+        }
     }
 
     [Fact]
