@@ -85,13 +85,10 @@ public class JobTests
                 next.PerformClick();
                 Assert.True(f.ContainsFocus);
                 var escape = new KeyEventArgs(Keys.Escape);
-                // Yes stands left of No.
-                Ui.WithDialogs(() => f.State.KeyDown(escape),
-                    question => question.Controls.OfType<Button>().OrderBy(b => b.Left).Last().PerformClick());
+                Ui.WithDialogs(() => f.State.KeyDown(escape), question => Ui.Answer(question, false));
                 Assert.True(f.Visible);
                 Assert.IsType<ResultState>(f.State);
-                Ui.WithDialogs(() => f.State.KeyDown(escape),
-                    question => question.Controls.OfType<Button>().OrderBy(b => b.Left).First().PerformClick());
+                Ui.WithDialogs(() => f.State.KeyDown(escape), question => Ui.Answer(question, true));
                 Assert.False(f.Visible);
             });
         }
@@ -190,8 +187,7 @@ public class JobTests
             {
                 var list = Ui.Find<ListBox>(setup, "schemasListBox");
                 list.SelectedItem = "test-delete";
-                Ui.WithDialogs(() => Ui.Click(setup, "deleteSchemaButton"),
-                    question => question.Controls.OfType<Button>().First().PerformClick());
+                Ui.WithDialogs(() => Ui.Click(setup, "deleteSchemaButton"), question => Ui.Answer(question, true));
                 Assert.False(File.Exists(SchemeFile("test-delete")));
                 Assert.DoesNotContain("test-delete", list.Items.Cast<string>());
             }

@@ -35,6 +35,13 @@ static class Ui
         parent.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
     }
 
+    /// <summary>Answers a Yes/No message box; Yes stands left of No.</summary>
+    public static void Answer(Form question, bool yes)
+    {
+        var buttons = question.Controls.OfType<Button>().OrderBy(b => b.Left);
+        (yes ? buttons.First() : buttons.Last()).PerformClick();
+    }
+
     public static MouseEventArgs Mouse(int x, int y, MouseButtons button = MouseButtons.Left)
     {
         return new MouseEventArgs(button, 1, x, y, 0);
