@@ -302,6 +302,11 @@ namespace KoreanTable
             0,
             0,
             0});
+			this.timeNumericUpDown.Minimum = new System.Decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
 			this.timeNumericUpDown.Name = "timeNumericUpDown";
 			this.timeNumericUpDown.Size = new System.Drawing.Size(72, 20);
 			this.timeNumericUpDown.TabIndex = 11;
@@ -366,7 +371,7 @@ namespace KoreanTable
             0,
             0});
 			this.stoneColorsNumericUpDown.Minimum = new System.Decimal(new int[] {
-            1,
+            2,
             0,
             0,
             0});
@@ -712,6 +717,7 @@ namespace KoreanTable
 			}
 			TableForm form = new TableForm(GetSchema(), seed);
 			form.ShowDialog(this);
+			form.Dispose();
 		}
 
 		private void Exit_Click(object sender, System.EventArgs e)
@@ -857,6 +863,7 @@ namespace KoreanTable
 				HighscoreList list = HighscoreList.LoadFromXml(file);
 				HighscoreForm form = new HighscoreForm(list);
 				form.ShowDialog(this);
+				form.Dispose();
 			}
 			else
 			{

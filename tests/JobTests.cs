@@ -42,14 +42,18 @@ public class JobTests
         {
             Ui.Find<CheckBox>(setup, "randomCheckBox").Checked = false;
             Ui.Find<NumericUpDown>(setup, "seedNumericUpDown").Value = 42;
-            var colors = Ui.Find<NumericUpDown>(setup, "colorsNumericUpDown");
-            colors.Value = colors.Minimum;
+            // Each box at its lowest value must still give a playable toss.
+            foreach (var name in new[] { "colorsNumericUpDown", "stoneColorsNumericUpDown", "timeNumericUpDown" })
+            {
+                var box = Ui.Find<NumericUpDown>(setup, name);
+                box.Value = box.Minimum;
+            }
             Ui.WithDialogs(() => Ui.Click(setup, "Run"), form =>
             {
                 var f = Assert.IsType<TableForm>(form);
                 Assert.Equal(42, f.Table.seed);
                 Assert.Equal(HeapMode.Chain, f.Table.o.heapMode);
-                Assert.Equal(10000, f.Table.o.timeCount);
+                Assert.Equal(1000, f.Table.o.timeCount);
                 Ui.PlayToEdit(f);
                 Assert.Equal(3, f.Controls.OfType<Button>().Count());
 
