@@ -44,12 +44,14 @@ namespace KoreanTable {
                                    f2, Brushes.White, this.f.Width/4, this.f.Height-f2.Height-4, sf);
             e.Graphics.DrawString(string.Format("Расклад: {0}", this.f.Table.seed),
                                    f2, Brushes.White, this.f.Width*3/4, this.f.Height-f2.Height-4, sf);
+            f1.Dispose(); f2.Dispose(); sf.Dispose();
         }
 
         private string GetUserName(int score) {
-            var form = new NameForm(score);
-            form.ShowDialog();
-            return form.UserName;
+            using (var form = new NameForm(score)) {
+                form.ShowDialog();
+                return form.UserName;
+            }
         }
 
         /// <summary>
@@ -67,18 +69,19 @@ namespace KoreanTable {
             if (hl.Check(score)) {
                 hl.Add(GetUserName(score), score);
                 hl.SaveToXml(fn);
-                var p = new HighscoreForm(hl);
-                p.ShowDialog(f);
+                using (var p = new HighscoreForm(hl))
+                    p.ShowDialog(f);
             }
         }
 
         public override void MouseDown(MouseEventArgs e) {
             // Each click on the result advances the round. After the last round the total is
-            // handled and the form closed.
+            // handled and the form closed, and no new round starts.
             f.Toss++;
             if (f.Toss >= f.Table.o.tosses) {
                 HandleScores(f.Score);
                 f.Close();
+                return;
             }
             ChangeState(new PrepareState(f, false));
         }

@@ -78,6 +78,7 @@ namespace KoreanTable
 			imageAtt.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 			g.DrawImage(i, new Rectangle(x, y, width, height), 0, 0, i.Width, i.Height, GraphicsUnit.Pixel, imageAtt);
+			imageAtt.Dispose();
 		}
 
 		private Color ChangeColor(Color c, int v)
@@ -239,10 +240,10 @@ namespace KoreanTable
 				height = sqr;
 			}
 
-			// This rectangle is in cells. Random.Next throws for a negative bound, so the grid
-			// must be at least as wide and as tall as the block.
-			int left = r.Next(o.width - width);
-			int top = r.Next(o.height - height);
+			// This rectangle is in cells, and may touch the right and bottom edges. The grid must
+			// be at least as wide and as tall as the block.
+			int left = r.Next(o.width - width + 1);
+			int top = r.Next(o.height - height + 1);
 
 			return new Rectangle(left, top, width, height);
 		}
@@ -351,12 +352,12 @@ namespace KoreanTable
 
 			if (!shadow)
 			{
-				g.FillPolygon(new SolidBrush(color), p);
+				using (SolidBrush b0 = new SolidBrush(color)) g.FillPolygon(b0, p);
 			}
 			else
 			{
-				HatchBrush b1 = new HatchBrush(HatchStyle.Percent50, color);
-				g.DrawPolygon(new Pen(b1), p);
+				using (HatchBrush b1 = new HatchBrush(HatchStyle.Percent50, color))
+				using (Pen pen = new Pen(b1)) g.DrawPolygon(pen, p);
 			}
 		}
 
@@ -403,12 +404,12 @@ namespace KoreanTable
 		{
 			if (!shadow)
 			{
-				g.FillEllipse(new SolidBrush(color), x - size / 2, y - size / 2, size, size);
+				using (SolidBrush b0 = new SolidBrush(color)) g.FillEllipse(b0, x - size / 2, y - size / 2, size, size);
 			}
 			else
 			{
-				HatchBrush b1 = new HatchBrush(HatchStyle.Percent50, color);
-				g.DrawEllipse(new Pen(b1, 3), x - size / 2, y - size / 2, size, size);
+				using (HatchBrush b1 = new HatchBrush(HatchStyle.Percent50, color))
+				using (Pen pen = new Pen(b1, 3)) g.DrawEllipse(pen, x - size / 2, y - size / 2, size, size);
 			}
 		}
 
@@ -432,9 +433,10 @@ namespace KoreanTable
 
 				int sx = x + s.X * cellSize / 4;
 				int sy = y + (s.Y - 2) * cellSize / 4;
-				g.DrawString(s.Score.ToString(), f, new SolidBrush(Color.White), sx - 2, sy - 2, format);
-				g.DrawString(s.Score.ToString(), f, new SolidBrush(Color.Black), sx + 2, sy + 2, format);
-				g.DrawString(s.Score.ToString(), f, new SolidBrush(col), sx, sy, format);
+				g.DrawString(s.Score.ToString(), f, Brushes.White, sx - 2, sy - 2, format);
+				g.DrawString(s.Score.ToString(), f, Brushes.Black, sx + 2, sy + 2, format);
+				using (SolidBrush b = new SolidBrush(col)) g.DrawString(s.Score.ToString(), f, b, sx, sy, format);
+				f.Dispose(); format.Dispose();
 			}
 		}
 
@@ -483,6 +485,7 @@ namespace KoreanTable
 				g.SetClip(new Rectangle(x, y, width, height));
                 g.DrawImage(back, x, y - height * (100 - hidePercent) / 100, width, height);
                 g.Clip = backupRegion;
+                backupRegion.Dispose();
 			}
 			else
 			{
@@ -499,6 +502,7 @@ namespace KoreanTable
 				g.SetClip(new Rectangle(x, y, width, height));
 				g.DrawImage(back, x, y, width, height);
 				g.Clip = backupRegion;
+				backupRegion.Dispose();
 			}
 			else
 			{
@@ -528,7 +532,7 @@ namespace KoreanTable
 			for (int i = 0; i < o.faceColors; ++i)
 			{
 				Rectangle r = GetEditFace(i);
-				g.FillRectangle(new SolidBrush(colors[i]), r);
+				using (SolidBrush b = new SolidBrush(colors[i])) g.FillRectangle(b, r);
 				g.DrawRectangle(Pens.DimGray, r);
 				if (i == cur) g.DrawRectangle(Pens.White, new Rectangle(r.X - 3, r.Y - 3, r.Width + 6, r.Height + 6));
 			}
@@ -539,7 +543,7 @@ namespace KoreanTable
 			for (int i = 0; i < o.stoneColors; ++i)
 			{
 				Rectangle r = GetEditStone(i);
-				g.FillEllipse(new SolidBrush(colors[i]), r);
+				using (SolidBrush b = new SolidBrush(colors[i])) g.FillEllipse(b, r);
 				g.DrawEllipse(Pens.DimGray, r);
 				if (i == cur) g.DrawEllipse(Pens.White, new Rectangle(r.X - 3, r.Y - 3, r.Width + 6, r.Height + 6));
 			}
