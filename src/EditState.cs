@@ -67,13 +67,14 @@ namespace KoreanTable {
         }
 
         /// <summary>
-        /// Begin adds new buttons every time it runs, so they must be removed here or they pile up
-        /// on the form.
+        /// Begin adds new buttons every time it runs, so they must be removed and disposed here or
+        /// they pile up on the form.
         /// </summary>
         public override void End() {
             f.Controls.Remove(nextButton);
             f.Controls.Remove(clearTButton);
             f.Controls.Remove(clearSButton);
+            nextButton.Dispose(); clearTButton.Dispose(); clearSButton.Dispose();
             // A clicked Дальше keeps the focus after its removal; without this the form's
             // KeyDown, and so Escape, sees no more keys.
             f.Focus();

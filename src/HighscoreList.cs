@@ -49,10 +49,8 @@ namespace KoreanTable
 		public static HighscoreList LoadFromXml(string file)
 		{
 			XmlSerializer xs = new XmlSerializer(typeof(HighscoreList));
-			Stream stm = new FileStream(file, FileMode.Open);
-			HighscoreList o = (HighscoreList)xs.Deserialize(stm);
-			stm.Close();
-			return o;
+			using (Stream stm = new FileStream(file, FileMode.Open))
+				return (HighscoreList)xs.Deserialize(stm);
 		}
 	}
 }

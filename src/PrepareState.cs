@@ -46,6 +46,7 @@ namespace KoreanTable
 			format.Alignment = StringAlignment.Center;
 			Font f1 = new Font(FontFamily.GenericSansSerif, f.Font.Size * 2);
 			e.Graphics.DrawString("Кликните, когда будете готовы...", f1, Brushes.White, f.Width / 2, f.Height / 2, format);
+			f1.Dispose(); format.Dispose();
 		}
 
 		public override void MouseDown(MouseEventArgs e)

@@ -61,10 +61,8 @@ namespace KoreanTable
 		{
 			XmlSerializer xs = new XmlSerializer(typeof(TableOptions));
 			// FileMode.Open throws if the file does not exist.
-			Stream stm = new FileStream(file, FileMode.Open);
-			TableOptions o = (TableOptions)xs.Deserialize(stm);
-			stm.Close();
-			return o;
+			using (Stream stm = new FileStream(file, FileMode.Open))
+				return (TableOptions)xs.Deserialize(stm);
 		}
 
 		/// <summary>
