@@ -28,9 +28,9 @@ namespace KoreanTable
             for (var i = 0; i < 10; i++) {
                 if (hl.list[i].name != null) {
                     var it = new ListViewItem(hl.list[i].name);
-                    it.SubItems.Add((hl.list[i]).score.ToString());
+                    it.SubItems.Add(hl.list[i].score.ToString());
                     // Dates are shown as day-month-year.
-                    it.SubItems.Add((hl.list[i]).date.ToString("dd-MM-yyyy"));
+                    it.SubItems.Add(hl.list[i].date.ToString("dd-MM-yyyy"));
                     highscoreListView.Items.Add(it);
                 }
             }

@@ -20,9 +20,9 @@ namespace KoreanTable {
             // gives 5, and a score of 9 gives 3.
             if (f.Table.o.changing) {
                 if (f.Table.CurStones == (score/3))
-                    (f.Table.CurStones)++;
+                    f.Table.CurStones++;
                 else
-                    (f.Table.CurStones)--;
+                    f.Table.CurStones--;
                 if (f.Table.CurStones < 1)
                     f.Table.CurStones = 1;
             }
