@@ -156,10 +156,10 @@ namespace KoreanTable {
             }
             
             if (editStone != -1) {
-                var oPos = stonePos;
+                var oldPos = stonePos;
                 stonePos = f.Table.GetStonePos(e.X, e.Y);
                 // Point compares by value, so this fires only when the hovered position changes.
-                if (stonePos != oPos) {
+                if (stonePos != oldPos) {
                     f.Invalidate();
                 }
             }

@@ -62,15 +62,15 @@ namespace KoreanTable {
             var msg = string.Format("Ваш общий результат: {0}", score);   
             MessageBox.Show(f, msg, "Результат");
             var hl = new HighscoreList();
-            var fn = f.Table.o.GetHashCode().ToString("X")+".kth";
-            if (File.Exists(fn)) {
-                hl = HighscoreList.LoadFromXml(fn);
+            var file = f.Table.o.GetHashCode().ToString("X")+".kth";
+            if (File.Exists(file)) {
+                hl = HighscoreList.LoadFromXml(file);
             }
             if (hl.Check(score)) {
                 hl.Add(GetUserName(score), score);
-                hl.SaveToXml(fn);
-                using (var p = new HighscoreForm(hl))
-                    p.ShowDialog(f);
+                hl.SaveToXml(file);
+                using (var form = new HighscoreForm(hl))
+                    form.ShowDialog(f);
             }
         }
 

@@ -712,8 +712,8 @@ namespace KoreanTable
 				// 0..len-1, so with 1..1000000, len is 1000000 and the seed falls in 1..1000000.
 				int start = (int)seedNumericUpDown.Minimum;
 				int len = (int)seedNumericUpDown.Maximum - start + 1;
-				Random single = new Random();
-				seed = start + single.Next(len);
+				Random random = new Random();
+				seed = start + random.Next(len);
 			}
 			TableForm form = new TableForm(GetSchema(), seed);
 			form.ShowDialog(this);

@@ -204,11 +204,11 @@ namespace KoreanTable
 		/// </summary>
 		public Point GetChainStone(ArrayList data, Random r)
 		{
-			int count, x, y;
+			int index, x, y;
 			while (true)
 			{
-				count = r.Next(data.Count);
-				Stone s = (Stone)data[count];
+				index = r.Next(data.Count);
+				Stone s = (Stone)data[index];
 				x = s.X + ((r.Next(2) == 0) ? -2 : 2);
 				y = s.Y + ((r.Next(2) == 0) ? -2 : 2);
 
@@ -606,12 +606,13 @@ namespace KoreanTable
 
 		// ====================
 
-		public Button GenButton(int sp, int lp, string text)
+		public Button GenButton(int leftPercent, int widthPercent, string text)
 		{
 			Button btn = new Button();
-			// sp and lp are percentages of the form width, and the height matches a palette cell.
-			btn.Location = new Point(sp * fwidth / 100, 0);
-			btn.Size = new Size(lp * fwidth / 100, fwidth / 40);
+			// leftPercent and widthPercent are percentages of the form width, and the height
+			// matches a palette cell.
+			btn.Location = new Point(leftPercent * fwidth / 100, 0);
+			btn.Size = new Size(widthPercent * fwidth / 100, fwidth / 40);
 			btn.Text = text;
 			btn.BackColor = SystemColors.Control;
 			return btn;
