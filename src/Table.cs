@@ -108,8 +108,7 @@ namespace KoreanTable
 		{
 			// Manifest resource names carry the namespace prefix. GetManifestResourceStream
 			// returns null for an unknown name.
-			string n = "KoreanTable." + name;
-			return Assembly.GetExecutingAssembly().GetManifestResourceStream(n);
+			return Assembly.GetExecutingAssembly().GetManifestResourceStream("KoreanTable." + name);
 		}
 
 		public Table(TableOptions options, int seed)
@@ -215,8 +214,7 @@ namespace KoreanTable
 				if (x < 0 || x >= (o.width * 4 + 1) || y < 0 || y >= (o.height * 4 + 1))
 					continue;
 
-				int id = Stone.Find(data, x, y);
-				if (id == -1) break;
+				if (Stone.Find(data, x, y) == -1) break;
 			}
 			return new Point(x, y);
 		}
